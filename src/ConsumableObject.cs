@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public enum ConsumableType{
+    Potion,
+    Scroll,
+}
+
+public enum PotionType{
+    HealthPotion,
+    ManaPotion,
+    HybridPotion,
+}
+
+public enum Target{
+    enemy,
+    self,
+}
