@@ -355,9 +355,9 @@ public class Battle : MonoBehaviour
 
             // ENEMY TURN
             case 1:
-                // Item clicks are not checked here, so an item used when the enemy acts first does
-                // not start the round.
-                if ((attackButtonClicked == true) || (spellButtonClicked == true))
+                // An item click starts the round too; the item has already taken effect, so
+                // PlayerAttack only clears its flag.
+                if ((attackButtonClicked == true) || (spellButtonClicked == true) || (itemButtonClicked == true))
                 {
                     enemyAttackBlocked = false;
 
@@ -366,6 +366,7 @@ public class Battle : MonoBehaviour
                     EnemyAttack();
                     attackButtonClicked = false;
                     spellButtonClicked = false;
+                    itemButtonClicked = false;
                     buttons.SetActive(false);
                     yield return new WaitForSeconds(1.5f);
                     playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
