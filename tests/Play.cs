@@ -21,9 +21,10 @@ public static class Play
     }
 
     /// <summary>A new game walked into the goblin's attack radius until the battle has loaded.</summary>
-    public static Battle ToBattle()
+    public static Battle ToBattle(Action setup)
     {
         NewGame();
+        setup();
         Do(ToDetection);
         Do("move up", "wait 2");
         return Find("Canvas").GetComponent<Battle>();
