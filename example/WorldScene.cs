@@ -100,6 +100,14 @@ public static class WorldScene
         return go;
     }
 
+    private static GameObject Trigger(GameObject go, float radius)
+    {
+        CircleCollider2D trigger = go.AddComponent<CircleCollider2D>();
+        trigger.isTrigger = true;
+        trigger.radius = radius;
+        return go;
+    }
+
     private static ContainerSlot Slot(ItemObject item, int amount, string uniqueID)
     {
         return new ContainerSlot(item, amount) { uniqueID = uniqueID };
@@ -113,10 +121,7 @@ public static class WorldScene
     {
         UniqueID id = go.GetComponent<UniqueID>() ?? go.AddComponent<UniqueID>();
         Game.SetSerialized(id, "objectGUID", guid);
-        CircleCollider2D trigger = go.AddComponent<CircleCollider2D>();
-        trigger.isTrigger = true;
-        trigger.radius = 0.7f;
-        Interactable interactable = go.AddComponent<Interactable>();
+        Interactable interactable = Trigger(go, 0.7f).AddComponent<Interactable>();
         interactable.interactKey = KeyCode.E;
         interactable.direction = direction;
         return interactable.interactAction;
@@ -140,17 +145,10 @@ public static class WorldScene
 
         GameObject detection = new GameObject("DetectionRadius");
         detection.transform.SetParent(enemy.transform, false);
-        CircleCollider2D detectionTrigger = detection.AddComponent<CircleCollider2D>();
-        detectionTrigger.isTrigger = true;
-        detectionTrigger.radius = 2f;
-        detection.AddComponent<DetectionRadiusTrigger>();
-
+        Trigger(detection, 2f).AddComponent<DetectionRadiusTrigger>();
         GameObject attack = new GameObject("AttackRadius");
         attack.transform.SetParent(enemy.transform, false);
-        CircleCollider2D attackTrigger = attack.AddComponent<CircleCollider2D>();
-        attackTrigger.isTrigger = true;
-        attackTrigger.radius = 1.2f;
-        attack.AddComponent<AttackRadius>();
+        Trigger(attack, 1.2f).AddComponent<AttackRadius>();
 
         Text text = Game.Label(name + "DetectionText", enemy.transform, "!");
         text.transform.localPosition = new Vector3(1.08f, -1.65f, 0f);
