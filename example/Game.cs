@@ -68,7 +68,7 @@ public static class Game
         }
     }
 
-    /// <summary>The scene, the player's cell and facing, every active Text and every active Button.</summary>
+    /// <summary>The scene, the player's cell and facing, every active Text and Button, and dimmed Images.</summary>
     private static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().buildIndex);

@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static List<MonoBehaviour> building;
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount;
 
         public static void Frame()
         {
