@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The assets the scenes point at, created in code as the engine would load them from the
-/// project's asset files: spells, items and their databases, inventories, equipment, the enemy
+/// project's asset files: spells, items and their databases, inventories, equipment, the enemies
 /// and the trader's dialogue. Sprites and animator controllers are blank.
 /// </summary>
 public static class GameAssets
@@ -17,7 +17,7 @@ public static class GameAssets
     public static ItemDatabaseObject ConsumableDatabase, EquipmentDatabase;
     public static InventoryObject ConsumableInventory, EquipmentInventory;
     public static EquipmentSystem Equipment;
-    public static Enemy Goblin;
+    public static Enemy Goblin, GoblinScout;
     public static DialogueOptions TraderDialogue;
     public static AnimatorOverrideController AttackAnimation;
 
@@ -70,17 +70,8 @@ public static class GameAssets
         EquipmentInventory.database = EquipmentDatabase;
         Equipment = Asset<EquipmentSystem>("Player Equipment");
 
-        Goblin = Asset<Enemy>("Goblin");
-        Goblin.sprite = Blank<Sprite>("Goblin Sprite");
-        Goblin.EnemyName = "Goblin";
-        Goblin.maxHealth = 8;
-        Goblin.currentHealth = 8;
-        Goblin.evasion = 10;
-        Goblin.speed = 5;
-        Goblin.armor = 1;
-        Goblin.exp = 60;
-        Goblin.attack1 = Attack("Slash", 3, 0, 90);
-        Goblin.attack2 = Attack("Fire Bite", 1, 2, 80);
+        Goblin = Goblinoid("Goblin", 5);
+        GoblinScout = Goblinoid("Goblin Scout", 12);
 
         TraderDialogue = Asset<DialogueOptions>("Trader Dialogue");
         TraderDialogue.isTrader = true;
@@ -140,6 +131,23 @@ public static class GameAssets
         database.Items = items;
         database.OnAfterDeserialize();
         return database;
+    }
+
+    /// <summary>A goblin with its own name and speed; the player's speed is 10.</summary>
+    private static Enemy Goblinoid(string name, int speed)
+    {
+        Enemy enemy = Asset<Enemy>(name);
+        enemy.sprite = Blank<Sprite>(name + " Sprite");
+        enemy.EnemyName = name;
+        enemy.maxHealth = 8;
+        enemy.currentHealth = 8;
+        enemy.evasion = 10;
+        enemy.speed = speed;
+        enemy.armor = 1;
+        enemy.exp = 60;
+        enemy.attack1 = Attack("Slash", 3, 0, 90);
+        enemy.attack2 = Attack("Fire Bite", 1, 2, 80);
+        return enemy;
     }
 
     private static EnemyAttack Attack(string name, int physicalDamage, int heatDamage, int accuracy)

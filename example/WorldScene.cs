@@ -4,7 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Scene 1, world: a walled room of 9 by 5 cells. The player enters at (0,0); the trader stands
 /// at (0,2), the chest at (2,1) and the torch at (4,1), each faced from the cell below; a potion
-/// lies at (6,0); a goblin waits at (8,4) and a spawner at (3,4) adds another on the first load.
+/// lies at (6,0); a goblin waits at (8,4) and a spawner at (3,4) adds a faster goblin scout on
+/// the first load.
 /// </summary>
 public static class WorldScene
 {
@@ -40,6 +41,7 @@ public static class WorldScene
         chest.AddComponent<Animator>();
         Container container = chest.AddComponent<Container>();
         container.Items.Add(Slot(GameAssets.HealthPotion, 2, "chest-health-potion"));
+        container.Items.Add(Slot(GameAssets.FireScroll, 1, "chest-fire-scroll"));
         container.Items.Add(Slot(GameAssets.Sword, 1, "chest-sword"));
         container.Items.Add(Slot(GameAssets.Axe, 1, "chest-axe"));
         container.Items.Add(Slot(GameAssets.Shield, 1, "chest-shield"));
@@ -71,8 +73,8 @@ public static class WorldScene
         talk.AddListener(npc.getDialogueOptions);
         talk.AddListener(worldPlayer.Talk);
 
-        Enemy("Goblin", null, new Vector3(8f, 4f, 0f), "c57e2b90-4d1a-4e6f-8b3c-2f9a7d1e6b05");
-        GameObject enemyPrefab = Enemy("SpawnedGoblin", prefabs, new Vector3(0f, 0f, 0f), null);
+        Enemy("Goblin", GameAssets.Goblin, null, new Vector3(8f, 4f, 0f), "c57e2b90-4d1a-4e6f-8b3c-2f9a7d1e6b05");
+        GameObject enemyPrefab = Enemy("SpawnedGoblin", GameAssets.GoblinScout, prefabs, new Vector3(0f, 0f, 0f), null);
         GameObject spawnerObject = new GameObject("EnemySpawner");
         spawnerObject.transform.position = new Vector3(3f, 4f, 0f);
         EnemySpawner spawner = spawnerObject.AddComponent<EnemySpawner>();
@@ -128,10 +130,10 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// A goblin: solid body, children detection trigger, attack trigger (smaller) and the hidden
-    /// detection text. Without a guid its UniqueID makes one.
+    /// An enemy with its asset: solid body, children detection trigger, attack trigger (smaller)
+    /// and the hidden detection text. Without a guid its UniqueID makes one.
     /// </summary>
-    private static GameObject Enemy(string name, Transform parent, Vector3 position, string guid)
+    private static GameObject Enemy(string name, Enemy asset, Transform parent, Vector3 position, string guid)
     {
         GameObject enemy = new GameObject(name);
         enemy.transform.SetParent(parent, false);
@@ -139,7 +141,7 @@ public static class WorldScene
         enemy.tag = "Enemy";
         enemy.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
         WorldEnemy worldEnemy = enemy.AddComponent<WorldEnemy>();
-        worldEnemy.enemy = GameAssets.Goblin;
+        worldEnemy.enemy = asset;
         if (guid != null) Game.SetSerialized(enemy.GetComponent<UniqueID>(), "objectGUID", guid);
         enemy.AddComponent<EnemyMovement>();
 

@@ -40,7 +40,6 @@ public class StatusTests
     {
         ToMenuWithChestItems();
         PlayerData.Instance.playerCurrentHealth = 7;
-        PlayerData.Instance.consumeableInventory.AddItem(GameAssets.FireScroll, 1, "");
 
         string used = Play.Do("click Inventory", "click Health Potion", "show");
         Assert.Equal(10, PlayerData.Instance.playerCurrentHealth);
