@@ -91,11 +91,9 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random generator = new System.Random();
+        private static readonly System.Random generator = new System.Random();
 
         /// <summary>From minInclusive up to maxExclusive less one.</summary>
         public static int Range(int minInclusive, int maxExclusive) { return maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive); }
-
-        public static void InitState(int seed) { generator = new System.Random(seed); }
     }
 }

@@ -245,7 +245,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 eulerAngles { get; set; }
-        public int childCount { get { return children.Count; } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public Vector3 position

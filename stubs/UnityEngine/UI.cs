@@ -31,8 +31,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { bools[name] = value; }
 
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
-
         public void Play(string stateName) { state = stateName; }
     }
 }
