@@ -399,6 +399,11 @@ public class Battle : MonoBehaviour
                             GainExp();
                             yield return WaitForKeyPress(KeyCode.Mouse0);
 
+                            if (PlayerData.Instance.CurrentExp >= PlayerData.Instance.MaxExp)
+                            {
+                                LevelUp();
+                                yield return WaitForKeyPress(KeyCode.Mouse0);
+                            }
                             EnemyDeath();
                             yield return WaitForKeyPress(KeyCode.Mouse0);
                             PlayerData.Instance.battleWon = true;
@@ -1021,6 +1026,7 @@ public class Battle : MonoBehaviour
         {
             currentMana = PlayerData.Instance.MaxMana;
         }
+        PlayerData.Instance.CurrentMana = currentMana;
         PlayerData.Instance.CurrentExp = PlayerData.Instance.CurrentExp + exp;
 
         if (potionInventory.RemoveItem(id) == 0)
@@ -1110,6 +1116,11 @@ public class Battle : MonoBehaviour
             GainExp();
             yield return WaitForKeyPress(KeyCode.Mouse0);
 
+            if (PlayerData.Instance.CurrentExp >= PlayerData.Instance.MaxExp)
+            {
+                LevelUp();
+                yield return WaitForKeyPress(KeyCode.Mouse0);
+            }
             EnemyDeath();
             yield return WaitForKeyPress(KeyCode.Mouse0);
             PlayerData.Instance.battleWon = true;

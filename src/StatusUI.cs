@@ -72,8 +72,10 @@ public class StatusUI : MonoBehaviour
 
     private void Awake()
     {
-        // The spell list is taken in Awake so it is ready when Start builds the spell buttons.
+        // The spell list and the equipment inventory are taken in Awake so they are ready when
+        // Start builds the spell buttons and when Update recolours an open category panel.
         spellList = PlayerData.Instance.spellList;
+        equipmentInventory = PlayerData.Instance.equipmentInventory;
     }
 
     private void Start()

@@ -26,6 +26,7 @@ public class Torch : MonoBehaviour
         if(objectData.ContainsTag("active")){
             animator.SetBool("isActive", true);
             lightSource.SetActive(true);
+            isActive = true;
         }
     }
 
@@ -34,6 +35,7 @@ public class Torch : MonoBehaviour
             animator.SetBool("isActive", true);
             lightSource.SetActive(true);
             objectData.AddTag("active");
+            isActive = true;
         }
     }
 }

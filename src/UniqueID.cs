@@ -20,12 +20,12 @@ public class UniqueID : MonoBehaviour
     }
 
     /// <summary>
-    /// Used when adding component or first created
+    /// Used when adding component or first created, and when the object is a copy of another
     /// </summary>
     private void OnValidate()
     {
-        // GUID empty or not set?
-        if (string.IsNullOrEmpty(objectGUID)) { 
+        // GUID empty, not set, or copied from another object?
+        if (string.IsNullOrEmpty(objectGUID) || Array.Exists(FindObjectsOfType<UniqueID>(), other => other != this && other.objectGUID == objectGUID)) { 
             objectGUID = System.Guid.NewGuid().ToString();
             Debug.Log("New Object GUID created for GameObject " + gameObject.name);
         }

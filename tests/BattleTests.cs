@@ -150,6 +150,33 @@ public class BattleTests
     }
 
     [Fact]
+    public void AWinAfterTheEnemysTurnOrByAScrollAlsoLevelsUp()
+    {
+        Play.ToBattle(() =>
+        {
+            Certain();
+            EnemyHits(false);
+            GameAssets.Goblin.speed = 20;
+            GameAssets.Goblin.currentHealth = 2;
+            GameAssets.Equipment.mainHandItem = GameAssets.Sword;
+            PlayerData.Instance.CurrentExp = 50;
+        });
+        Play.Do("click Attack", "wait 2", "key Mouse0", "wait 2", "key Mouse0", "key Mouse0");
+        Assert.Contains("You gain a new Level", Play.Do("show"));
+        Assert.Equal(2, PlayerData.Instance.CurrentLevel);
+
+        Play.ToBattle(() =>
+        {
+            GameAssets.Goblin.currentHealth = 2;
+            PlayerData.Instance.CurrentExp = 50;
+            PlayerData.Instance.consumeableInventory.AddItem(GameAssets.FireScroll, 1, "");
+        });
+        Play.Do("click Items", "click Fire Scroll", "wait 2", "key Mouse0", "key Mouse0");
+        Assert.Contains("You gain a new Level", Play.Do("show"));
+        Assert.Equal(2, PlayerData.Instance.CurrentLevel);
+    }
+
+    [Fact]
     public void LossShowsDeathAndLoadsTheMenu()
     {
         Play.ToBattle(() =>

@@ -30,12 +30,13 @@ public static class Play
         return Find("Canvas").GetComponent<Battle>();
     }
 
-    /// <summary>Runs the commands and returns what they printed.</summary>
+    /// <summary>Runs the commands and returns what they printed, errors included.</summary>
     public static string Do(params string[] commands)
     {
-        TextWriter console = Console.Out;
+        TextWriter console = Console.Out, errors = Console.Error;
         var output = new StringWriter();
         Console.SetOut(output);
+        Console.SetError(output);
         try
         {
             foreach (string command in commands) Game.Execute(command);
@@ -43,6 +44,7 @@ public static class Play
         finally
         {
             Console.SetOut(console);
+            Console.SetError(errors);
         }
         return output.ToString();
     }

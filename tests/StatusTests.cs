@@ -52,6 +52,15 @@ public class StatusTests
     }
 
     [Fact]
+    public void ACategoryListShownBeforeAnyCategoryIsChosenIsRefreshedWithoutErrors()
+    {
+        ToMenuWithChestItems();
+        Play.Find("Canvas").GetComponent<StatusUI>().mainHandSlotPanel.SetActive(true);
+
+        Assert.DoesNotContain("Exception", Play.Do("click Equipment", "wait 1"));
+    }
+
+    [Fact]
     public void EquippingMarksTheItemUnmarksTheOneItReplacesAndASecondClickUnequips()
     {
         ToMenuWithChestItems();

@@ -87,6 +87,12 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? ((Component)target).gameObject;
             go.transform.root.gameObject.keptOnLoad = true;
         }
+
+        /// <summary>The components of that type on every object active in the hierarchy.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return EngineLoop.Objects().SelectMany(go => go.components.OfType<T>()).ToArray();
+        }
     }
 
     public class GameObject : Object
