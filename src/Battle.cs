@@ -798,12 +798,12 @@ public class Battle : MonoBehaviour
     /// </summary>
     public void SetPlayerAnimation(AnimatorOverrideController controller)
     {
-        enemySpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller as RuntimeAnimatorController;
+        enemySpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller;
     }
 
     public void SetEnemyAnimation(AnimatorOverrideController controller)
     {
-        playerSpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller as RuntimeAnimatorController;
+        playerSpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller;
     }
 
     /// <summary>
@@ -976,7 +976,6 @@ public class Battle : MonoBehaviour
                 // ignored.
                 if (item.type.ToString() == "Consumeable")
                 {
-                    ConsumeableItemObject consumeable = (ConsumeableItemObject)item;
                     attackIsSpell = false;
                     isItem = true;
 
@@ -1014,7 +1013,7 @@ public class Battle : MonoBehaviour
         int exp = currentPotion.exp;
         Debug.Log("Übergebene id :" + id);
         ItemUseText(currentPotion.potionType.ToString(), currentPotion.itemName, restoredHealth, restoredMana);
-        itemAnimation.GetComponent<Animator>().runtimeAnimatorController = currentPotion.animation as RuntimeAnimatorController;
+        itemAnimation.GetComponent<Animator>().runtimeAnimatorController = currentPotion.animation;
         StartCoroutine(ItemAnimation());
         playerCurrentHealth = playerCurrentHealth + restoredHealth;
         // Health is capped at the maximum, so a 30 point potion at 90/100 gives 100.

@@ -89,7 +89,7 @@ public class DialogueManager : MonoBehaviour
 
         foreach (var playerAnswer in playerAnswers)
         {
-            Button newButton = Instantiate(buttonPrefab) as Button;
+            Button newButton = Instantiate(buttonPrefab);
             newButton.transform.SetParent(buttonPanel.transform, false);
 
             newButton.GetComponent<DialogueButton>().playerDialogueID = playerAnswer.playerDialogueID;
@@ -117,7 +117,7 @@ public class DialogueManager : MonoBehaviour
     {
         if (isTrader)
         {
-            Button newButton = Instantiate(buttonPrefab) as Button;
+            Button newButton = Instantiate(buttonPrefab);
             newButton.transform.SetParent(buttonPanel.transform, false);
             newButton.GetComponentInChildren<Text>().text = "Let's Trade";
             newButton.GetComponent<Button>().onClick.AddListener(OpenTradeButton);
@@ -200,7 +200,7 @@ public class DialogueManager : MonoBehaviour
                 {
                     GameObject targetPanel = isforplayerinventory ? buyPlayerItemPanel : buyNpcItemPanel;
 
-                    GameObject button = Instantiate(itemButtonPrefab) as GameObject;
+                    GameObject button = Instantiate(itemButtonPrefab);
                     button.transform.SetParent(targetPanel.transform, false);
 
                     button.transform.GetChild(0).GetComponent<Text>().text = slot.item.itemName;

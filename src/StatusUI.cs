@@ -232,7 +232,7 @@ public class StatusUI : MonoBehaviour
             }
             else
             {
-                GameObject button = Instantiate(itemButtonPrefab) as GameObject;
+                GameObject button = Instantiate(itemButtonPrefab);
                 // Passing false keeps the prefab's local layout values instead of preserving its
                 // world position under the panel.
                 button.transform.SetParent(panelToAttachButtonsTo.transform, false);
@@ -267,7 +267,7 @@ public class StatusUI : MonoBehaviour
         foreach (InventorySlot slot in potionInventory.Container.Items)
         {
 
-            GameObject button = Instantiate(itemButtonPrefab) as GameObject;
+            GameObject button = Instantiate(itemButtonPrefab);
             button.transform.SetParent(panelToAttachButtonsTo.transform, false);
 
             button.transform.GetChild(0).GetComponent<Text>().text = slot.item.itemName;
@@ -312,7 +312,7 @@ public class StatusUI : MonoBehaviour
                     {
                         if (!mainHandSlotButtonList.ContainsKey(item))
                         {
-                            GameObject button = Instantiate(equipmentPrefab) as GameObject;
+                            GameObject button = Instantiate(equipmentPrefab);
                             button.transform.SetParent(mainHandSlotPanel.transform, false);
                             button.transform.position = button.GetComponentInParent<Transform>().position;
                             button.transform.GetChild(0).GetComponent<Image>().sprite
@@ -342,7 +342,7 @@ public class StatusUI : MonoBehaviour
                     {
                         if (!offHandSlotButtonList.ContainsKey(item))
                         {
-                            GameObject button = Instantiate(equipmentPrefab) as GameObject;
+                            GameObject button = Instantiate(equipmentPrefab);
                             button.transform.SetParent(offHandSlotPanel.transform, false);
                             button.transform.position = button.GetComponentInParent<Transform>().position;
                             button.transform.GetChild(0).GetComponent<Image>().sprite
@@ -368,7 +368,7 @@ public class StatusUI : MonoBehaviour
                     {
                         if (!headSlotButtonList.ContainsKey(item))
                         {
-                            GameObject button = Instantiate(equipmentPrefab) as GameObject;
+                            GameObject button = Instantiate(equipmentPrefab);
                             button.transform.SetParent(headSlotPanel.transform, false);
                             button.transform.position = button.GetComponentInParent<Transform>().position;
                             button.transform.GetChild(0).GetComponent<Image>().sprite
@@ -394,7 +394,7 @@ public class StatusUI : MonoBehaviour
                     {
                         if (!bodySlotButtonList.ContainsKey(item))
                         {
-                            GameObject button = Instantiate(equipmentPrefab) as GameObject;
+                            GameObject button = Instantiate(equipmentPrefab);
                             button.transform.SetParent(bodySlotPanel.transform, false);
                             button.transform.position = button.GetComponentInParent<Transform>().position;
                             button.transform.GetChild(0).GetComponent<Image>().sprite
@@ -421,7 +421,7 @@ public class StatusUI : MonoBehaviour
                         if (!bootSlotButtonList.ContainsKey(item))
                         {
 
-                            GameObject button = Instantiate(equipmentPrefab) as GameObject;
+                            GameObject button = Instantiate(equipmentPrefab);
                             button.transform.SetParent(bootSlotPanel.transform, false);
                             button.transform.position = button.GetComponentInParent<Transform>().position;
                             button.transform.GetChild(0).GetComponent<Image>().sprite
@@ -952,7 +952,7 @@ public class StatusUI : MonoBehaviour
         magicWindow.SetActive(true);
         foreach (Spell spell in spellList)
         {
-            GameObject button = Instantiate(spellButtonPrefab) as GameObject;
+            GameObject button = Instantiate(spellButtonPrefab);
             button.transform.SetParent(spellButtonPanel.transform, false);
 
             button.transform.GetChild(0).GetComponent<Text>().text = spell.spellName;
@@ -975,9 +975,9 @@ public class StatusUI : MonoBehaviour
         {
             if (name == spell.name)
             {
-                // The spell's animation field is cast to a controller and swapped in, and the
-                // isAttacking parameter starts it. The controller must define that bool.
-                spellSprite.GetComponent<Animator>().runtimeAnimatorController = (RuntimeAnimatorController)spell.animation;
+                // The spell's animation controller is swapped in, and the isAttacking parameter
+                // starts it. The controller must define that bool.
+                spellSprite.GetComponent<Animator>().runtimeAnimatorController = spell.animation;
                 spellSprite.GetComponent<Animator>().SetBool("isAttacking", true);
                 spellName.text = spell.spellName;
                 spellTarget.text = spell.target.ToString();
