@@ -1051,7 +1051,7 @@ public class Battle : MonoBehaviour
                 break;
 
             case "ManaPotion":
-                TextBox(actionText.GetComponent<Text>().text = "You use a " + name + " and restore " + restoredMana + " Mana");
+                TextBox("You use a " + name + " and restore " + restoredMana + " Mana");
                 break;
 
             default:

@@ -456,13 +456,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        Color TestR = Color.red;
-                        mainHandSlotButtonList[slot].GetComponent<Image>().color = TestR;
+                        mainHandSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        Color TestW = Color.white;
-                        mainHandSlotButtonList[slot].GetComponent<Image>().color = TestW;
+                        mainHandSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -477,13 +475,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        Color TestR = Color.red;
-                        offHandSlotButtonList[slot].GetComponent<Image>().color = TestR;
+                        offHandSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        Color TestW = Color.white;
-                        offHandSlotButtonList[slot].GetComponent<Image>().color = TestW;
+                        offHandSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -498,13 +494,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        Color TestR = Color.red;
-                        headSlotButtonList[slot].GetComponent<Image>().color = TestR;
+                        headSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        Color TestW = Color.white;
-                        headSlotButtonList[slot].GetComponent<Image>().color = TestW;
+                        headSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -519,13 +513,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        Color TestR = Color.red;
-                        bodySlotButtonList[slot].GetComponent<Image>().color = TestR;
+                        bodySlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        Color TestW = Color.white;
-                        bodySlotButtonList[slot].GetComponent<Image>().color = TestW;
+                        bodySlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -540,13 +532,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        Color TestR = Color.red;
-                        bootSlotButtonList[slot].GetComponent<Image>().color = TestR;
+                        bootSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        Color TestW = Color.white;
-                        bootSlotButtonList[slot].GetComponent<Image>().color = TestW;
+                        bootSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
