@@ -207,38 +207,38 @@ public class Battle : MonoBehaviour
     {
         if (PlayerData.Instance.playerEquipment.offHandItem != null)
         {
-            OffHandObject buffer = (OffHandObject)PlayerData.Instance.playerEquipment.offHandItem;
-            playerArmor = playerArmor + buffer.armor;
-            playerHeatResistance = playerHeatResistance + buffer.heatResistance;
-            playerColdResistance = playerColdResistance + buffer.coldResistance;
-            playerBioResistance = playerBioResistance + buffer.natureResistance;            
+            OffHandObject offHand = (OffHandObject)PlayerData.Instance.playerEquipment.offHandItem;
+            playerArmor = playerArmor + offHand.armor;
+            playerHeatResistance = playerHeatResistance + offHand.heatResistance;
+            playerColdResistance = playerColdResistance + offHand.coldResistance;
+            playerBioResistance = playerBioResistance + offHand.natureResistance;            
         }
 
         if (PlayerData.Instance.playerEquipment.headItem != null)
         {
-            ArmorObject buffer = (ArmorObject)PlayerData.Instance.playerEquipment.headItem;
-            playerArmor = playerArmor + buffer.armor;
-            playerHeatResistance = playerHeatResistance + buffer.heatResistance;
-            playerColdResistance = playerColdResistance + buffer.coldResistance;
-            playerBioResistance = playerBioResistance + buffer.natureResistance;
+            ArmorObject head = (ArmorObject)PlayerData.Instance.playerEquipment.headItem;
+            playerArmor = playerArmor + head.armor;
+            playerHeatResistance = playerHeatResistance + head.heatResistance;
+            playerColdResistance = playerColdResistance + head.coldResistance;
+            playerBioResistance = playerBioResistance + head.natureResistance;
         }
 
         if (PlayerData.Instance.playerEquipment.bodyItem != null)
         {
-            ArmorObject buffer = (ArmorObject)PlayerData.Instance.playerEquipment.bodyItem;
-            playerArmor = playerArmor + buffer.armor;
-            playerHeatResistance = playerHeatResistance + buffer.heatResistance;
-            playerColdResistance = playerColdResistance + buffer.coldResistance;
-            playerBioResistance = playerBioResistance + buffer.natureResistance;
+            ArmorObject body = (ArmorObject)PlayerData.Instance.playerEquipment.bodyItem;
+            playerArmor = playerArmor + body.armor;
+            playerHeatResistance = playerHeatResistance + body.heatResistance;
+            playerColdResistance = playerColdResistance + body.coldResistance;
+            playerBioResistance = playerBioResistance + body.natureResistance;
         }
 
         if (PlayerData.Instance.playerEquipment.bootItem != null)
         {
-            ArmorObject buffer = (ArmorObject)PlayerData.Instance.playerEquipment.bootItem;
-            playerArmor = playerArmor + buffer.armor;
-            playerHeatResistance = playerHeatResistance + buffer.heatResistance;
-            playerColdResistance = playerColdResistance + buffer.coldResistance;
-            playerBioResistance = playerBioResistance + buffer.natureResistance;
+            ArmorObject boot = (ArmorObject)PlayerData.Instance.playerEquipment.bootItem;
+            playerArmor = playerArmor + boot.armor;
+            playerHeatResistance = playerHeatResistance + boot.heatResistance;
+            playerColdResistance = playerColdResistance + boot.coldResistance;
+            playerBioResistance = playerBioResistance + boot.natureResistance;
         }
     }
 
@@ -769,9 +769,9 @@ public class Battle : MonoBehaviour
     {
         if (PlayerData.Instance.playerEquipment.offHandItem != null)
         {
-            OffHandObject buffer = (OffHandObject) (PlayerData.Instance.playerEquipment.offHandItem);
-            int blockChance = buffer.blockChance;
-            int blockValue = buffer.blockValue;
+            OffHandObject offHand = (OffHandObject) (PlayerData.Instance.playerEquipment.offHandItem);
+            int blockChance = offHand.blockChance;
+            int blockValue = offHand.blockValue;
 
             if (UnityEngine.Random.Range(1, 100) < blockChance)
             {
