@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Compoennt that gives its game object a unique ID, to be used to identify and reference independently.
+/// Component that gives its game object a unique ID, to be used to identify and reference independently.
 /// </summary>
 [DisallowMultipleComponent]
 public class UniqueID : MonoBehaviour

@@ -3,14 +3,12 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
+/// Data kept for each object in the world with a UniqueID component. This data is used to track tags and inventory contents.
 /// The lists are get-only properties with no serialized backing field, so JsonUtility will not save
 /// them; they live only in memory.
 /// </summary>
 [System.Serializable]
 public class UniqueIDData
-    /// <summary>
-    /// Data kept for each object in the world with a UniqueID component. This data is used to track tags and inventory contents.
-    /// </summary>
 {
     /// <summary>
     /// Tags describe individual pieces of data that objects might need to keep track of, for example a "Destroyed" tag. Tags keep track of boolean data like this.
